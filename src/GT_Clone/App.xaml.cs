@@ -1,0 +1,8 @@
+using System.Windows;
+
+namespace GT_Clone
+{
+    public partial class App : Application
+    {
+    }
+}
