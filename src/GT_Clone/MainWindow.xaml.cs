@@ -212,12 +212,12 @@ namespace GT_Clone
                 labelGTStatus.Content += ((char)previewCom.ReadByte()).ToString();
                 labelGTStatus.Content += ((char)previewCom.ReadByte()).ToString();
                 // ConnectedModule becomes the ASCII bytes of everything after "Display Status: ",
-                // which includes the B, F, Type and Resolution parts. This is what a backup file
-                // stores and what the write path compares.
+                // which includes the B, F, Type and Resolution parts, padded to 53 bytes. This is
+                // what a backup file stores and what the write path compares.
                 tempString = labelGTStatus.Content.ToString().Replace("Display Status: ", "");
                 // The result of Trim is not assigned, so tempString keeps any surrounding spaces.
                 tempString.Trim();
-                ConnectedModule = System.Text.Encoding.ASCII.GetBytes(tempString);
+                ConnectedModule = System.Text.Encoding.ASCII.GetBytes(tempString.PadRight(53));
                 labelGTStatus.Content += "  Connected";
             }
             catch
@@ -947,10 +947,7 @@ namespace GT_Clone
                                                 if (buff[(256 + (macro * 8))] != 0xff && buff[256 + (macro * 8) + 1] != 0xff)
                                                 {
                                                     previewCom.Write(GT.FromMacroDefineHeader(macro + 1, buff[256 + 8 * macro] + (buff[256 + 8 * macro + 1] * 256), buff[256 + 8 * macro + 4], buff[256 + 8 * macro + 5], out len), 0, len);
-                                                    // The count sent here is read from the entry at
-                                                    // offset 33024, not from the entry at 256 that was
-                                                    // tested above.
-                                                    previewCom.Write(buff, 65536 + 8192 * macro, buff[33024 + 8 * macro] + (buff[33024 + 8 * macro + 1] * 256));
+                                                    previewCom.Write(buff, 65536 + 8192 * macro, buff[256 + 8 * macro] + (buff[256 + 8 * macro + 1] * 256));
                                                 }
                                             }
                                         }

@@ -399,8 +399,7 @@ namespace JaltaNex
         #region -- enumeretors --
         public void setName(string _name,uint _firmware) {this.setParameters(_name,_firmware);}
         /// <summary>
-        /// Maps a name to the enum. Unknown names, including null, give UseDefalt. The two packed
-        /// dither names return the non-dither packed values.
+        /// Maps a name to the enum. Unknown names, including null, give UseDefalt.
         /// </summary>
         public imageFormat getImageFormat(string formatCode)
         {
@@ -425,8 +424,8 @@ namespace JaltaNex
                 case "Color12BitDither":return imageFormat.Color12BitDither;
                 case "Color16Dither":return imageFormat.Color16Dither;
                 case "Color16HSDither":return imageFormat.Color16HSDither;
-                case "Color6bitPackedDither":return imageFormat.Color6bitPacked;
-                case "Color12bitPackedDither":return imageFormat.Color12bitPacked;
+                case "Color6bitPackedDither":return imageFormat.Color6bitPackedDither;
+                case "Color12bitPackedDither":return imageFormat.Color12bitPackedDither;
                 default:return imageFormat.UseDefalt;
             }
         }

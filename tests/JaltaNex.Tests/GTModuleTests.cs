@@ -174,5 +174,14 @@ namespace JaltaNex.Tests
             Assert.Equal(0x98, new GTModule("GT480X272C-C900", 0).RealtimeBitImageDsiplay(480, 272, out len)[8]);
             Assert.Equal(0x98, new GTModule("GT1024X768", 0).RealtimeBitImageDsiplay(1024, 768, out len)[8]);
         }
+
+        [Fact]
+        public void ImageFormat_MapsEachNameToItsOwnValue()
+        {
+            GTModule gt = new GTModule("GT800X480A-C903PA", 0);
+            Assert.Equal(GTModule.imageFormat.Color6bitPackedDither, gt.getImageFormat("Color6bitPackedDither"));
+            Assert.Equal(GTModule.imageFormat.Color12bitPackedDither, gt.getImageFormat("Color12bitPackedDither"));
+            Assert.Equal(GTModule.imageFormat.UseDefalt, gt.getImageFormat("unknown"));
+        }
     }
 }
