@@ -98,8 +98,9 @@ namespace GT_Clone
                 previewCom = new CommunicationPort(comPort, baudRate, Parity.None);
             }
             // Reset before the query so that a failed query never leaves the last module's version
-            // behind.
+            // or text behind.
             firmVersion = 0;
+            ConnectedModule = new byte[53];
 
             try
             {
@@ -174,11 +175,12 @@ namespace GT_Clone
                 firmVersion |= (uint)tempChar;
                 labelGTStatus.Content += " Type=";
 
-                // Type query: exactly 14 characters are read after the header.
+                // Type query: exactly 15 characters are read after the header.
                 previewCom.Write(GT.DisplayStatusSend((byte)0x30, out len), 0, len);
                 previewCom.ReadByte();
                 previewCom.ReadByte();
                 previewCom.ReadByte();
+                labelGTStatus.Content += ((char)previewCom.ReadByte()).ToString();
                 labelGTStatus.Content += ((char)previewCom.ReadByte()).ToString();
                 labelGTStatus.Content += ((char)previewCom.ReadByte()).ToString();
                 labelGTStatus.Content += ((char)previewCom.ReadByte()).ToString();
@@ -212,12 +214,12 @@ namespace GT_Clone
                 labelGTStatus.Content += ((char)previewCom.ReadByte()).ToString();
                 labelGTStatus.Content += ((char)previewCom.ReadByte()).ToString();
                 // ConnectedModule becomes the ASCII bytes of everything after "Display Status: ",
-                // which includes the B, F, Type and Resolution parts, padded to 53 bytes. This is
-                // what a backup file stores and what the write path compares.
+                // which includes the B, F, Type and Resolution parts. This is what a backup file
+                // stores and what the write path compares.
                 tempString = labelGTStatus.Content.ToString().Replace("Display Status: ", "");
                 // The result of Trim is not assigned, so tempString keeps any surrounding spaces.
                 tempString.Trim();
-                ConnectedModule = System.Text.Encoding.ASCII.GetBytes(tempString.PadRight(53));
+                ConnectedModule = System.Text.Encoding.ASCII.GetBytes(tempString);
                 labelGTStatus.Content += "  Connected";
             }
             catch
@@ -315,8 +317,8 @@ namespace GT_Clone
 
                 // A local port that shadows the static previewCom. checkCommport has already
                 // closed its port for this name.
-                CommunicationPort previewCom = new CommunicationPort(selComPortName, baudRate, Parity.None);
-                previewCom.ReadTimeout = 10;
+                using CommunicationPort previewCom = new CommunicationPort(selComPortName, baudRate, Parity.None);
+                previewCom.ReadTimeout = 2000;
                 previewCom.Open();                
                 
                 int progress = 0;
@@ -532,7 +534,7 @@ namespace GT_Clone
             if (MessageBox.Show(sData, "GT-Clone", MessageBoxButton.OKCancel, MessageBoxImage.Exclamation) == MessageBoxResult.OK)
             {
                 int len, baudRate = 38400;
-                CommunicationPort previewCom = new CommunicationPort(selComPortName, baudRate, Parity.None);
+                using CommunicationPort previewCom = new CommunicationPort(selComPortName, baudRate, Parity.None);
                 previewCom.Open();
                 int progress = 0;
                 // The percentage runs across both memories. The value reported at the GPROM loop
@@ -652,7 +654,7 @@ namespace GT_Clone
 
         /// <summary>
         /// Shared by all three operations. It resets the buttons, the busy flags and CopyState
-        /// whether the work finished, was cancelled or threw an exception.
+        /// whether the work finished, was cancelled or threw an exception, and shows the exception.
         /// </summary>
         private void worker_RunWorkerCompleted(object sender, RunWorkerCompletedEventArgs e)
         {
@@ -670,6 +672,10 @@ namespace GT_Clone
                 memoryCopyinProgress = false;
             }
             CopyState = (int)MemoryCopyState.OTHER;
+            if (e.Error != null)
+            {
+                MessageBox.Show(e.Error.Message, "GT-Clone", MessageBoxButton.OK, MessageBoxImage.Hand);
+            }
         }
 
         private void comboBoxPort_DropDownClosed(object sender, EventArgs e)
@@ -710,7 +716,7 @@ namespace GT_Clone
             if (MessageBox.Show(sData, "GT-Clone", MessageBoxButton.OKCancel, MessageBoxImage.Exclamation) == MessageBoxResult.OK)
             {
                 int len, baudRate = 38400;
-                CommunicationPort previewCom = new CommunicationPort(selComPortName, baudRate, Parity.None);
+                using CommunicationPort previewCom = new CommunicationPort(selComPortName, baudRate, Parity.None);
                 previewCom.Open(); 
                 int progress = 0;
                 int FROM1_Page_Count = GT.GPFROM_NumberOfPageForNormalUse;

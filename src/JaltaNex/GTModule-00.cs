@@ -42,7 +42,7 @@ namespace JaltaNex
             {
                 // Defaults go in before parsing so that a part number that fails part way still
                 // leaves usable sizes. The catch below only patches values that are still zero.
-                X=800;Y=640;
+                X=800;Y=480;
                 // The first two characters become the series prefix. A series shorter than two
                 // characters throws here and falls through to the catch.
                 _Series=series.Substring(0,2);
@@ -64,7 +64,7 @@ namespace JaltaNex
             }
             catch
             {
-                // X and Y were already set to 800 and 640 before the try, so these zero checks
+                // X and Y were already set to 800 and 480 before the try, so these zero checks
                 // only act if something reset them to zero. _Series keeps its field default of
                 // "GT" unless the Substring succeeded.
                 if(_Series=="") {_Series="GT";}

@@ -1,11 +1,12 @@
 // Stand-in for the display maker's serial library NoritakeUSBCOM, which no registry serves.
 // A working replacement with only the members that GT_Clone's MainWindow calls, written from
 // those calls; it hands on to System.IO.Ports.SerialPort.
+using System;
 using System.IO.Ports;
 
 namespace NoritakeUSBCOM
 {
-    public class CommunicationPort
+    public class CommunicationPort : IDisposable
     {
         private readonly SerialPort port;
 

@@ -121,7 +121,7 @@ namespace JaltaNex.Tests
 
             GTModule tooShort = new GTModule("G", 0);
             Assert.Equal(800, tooShort.X);
-            Assert.Equal(640, tooShort.Y);
+            Assert.Equal(480, tooShort.Y);
         }
 
         [Fact]
