@@ -142,20 +142,19 @@ namespace GT_Clone
             try
             {
                 char tempChar;
-                int temp;
                 labelGTStatus.Content = "Display Status: B";
-                previewCom.Write(GT.DisplayStatusSend((byte)0x01, out len), 0, len);
+                previewCom.Write(GT.DisplayStatusSend(GTModule.DisplayStatusSendSelection.BootVersion, out len), 0, len);
                 // Each status reply starts with three header bytes, which are read and discarded.
                 // The payload bytes that follow are appended to the label one character at a time.
-                temp = previewCom.ReadByte();
-                temp = previewCom.ReadByte();
-                temp = previewCom.ReadByte();
-                labelGTStatus.Content += ((char)(temp = previewCom.ReadByte())).ToString();
-                labelGTStatus.Content += ((char)(temp = previewCom.ReadByte())).ToString();
-                labelGTStatus.Content += ((char)(temp = previewCom.ReadByte())).ToString();
-                labelGTStatus.Content += ((char)(temp = previewCom.ReadByte())).ToString();
+                previewCom.ReadByte();
+                previewCom.ReadByte();
+                previewCom.ReadByte();
+                labelGTStatus.Content += ((char)previewCom.ReadByte()).ToString();
+                labelGTStatus.Content += ((char)previewCom.ReadByte()).ToString();
+                labelGTStatus.Content += ((char)previewCom.ReadByte()).ToString();
+                labelGTStatus.Content += ((char)previewCom.ReadByte()).ToString();
                 labelGTStatus.Content += " F";
-                previewCom.Write(GT.DisplayStatusSend((byte)0x02, out len), 0, len);
+                previewCom.Write(GT.DisplayStatusSend(GTModule.DisplayStatusSendSelection.FirmwareVersion, out len), 0, len);
                 previewCom.ReadByte();
                 previewCom.ReadByte();
                 previewCom.ReadByte();
@@ -163,20 +162,20 @@ namespace GT_Clone
                 // The four firmware characters are packed big-endian into firmVersion, first
                 // character in the top byte. For example, the characters '0','1','2','3' give
                 // 0x30313233. The later version checks compare against this packed value.
-                firmVersion = (uint)tempChar;
+                firmVersion = tempChar;
                 labelGTStatus.Content += (tempChar = (char)previewCom.ReadByte()).ToString();
                 firmVersion <<= 8;
-                firmVersion |= (uint)tempChar;
+                firmVersion |= tempChar;
                 labelGTStatus.Content += (tempChar = (char)previewCom.ReadByte()).ToString();
                 firmVersion <<= 8;
-                firmVersion |= (uint)tempChar;
+                firmVersion |= tempChar;
                 labelGTStatus.Content += (tempChar = (char)previewCom.ReadByte()).ToString();
                 firmVersion <<= 8;
-                firmVersion |= (uint)tempChar;
+                firmVersion |= tempChar;
                 labelGTStatus.Content += " Type=";
 
                 // Type query: exactly 15 characters are read after the header.
-                previewCom.Write(GT.DisplayStatusSend((byte)0x30, out len), 0, len);
+                previewCom.Write(GT.DisplayStatusSend(GTModule.DisplayStatusSendSelection.ProductType, out len), 0, len);
                 previewCom.ReadByte();
                 previewCom.ReadByte();
                 previewCom.ReadByte();
@@ -198,7 +197,7 @@ namespace GT_Clone
 
                 labelGTStatus.Content += " Resolution=";
                 // Resolution is read as two 3-character fields, width (0x40) and height (0x41).
-                previewCom.Write(GT.DisplayStatusSend((byte)0x40, out len), 0, len);
+                previewCom.Write(GT.DisplayStatusSend(GTModule.DisplayStatusSendSelection.DisplayXPixel, out len), 0, len);
                 previewCom.ReadByte();
                 previewCom.ReadByte();
                 previewCom.ReadByte();
@@ -206,7 +205,7 @@ namespace GT_Clone
                 labelGTStatus.Content += ((char)previewCom.ReadByte()).ToString();
                 labelGTStatus.Content += ((char)previewCom.ReadByte()).ToString();
                 labelGTStatus.Content += " x ";
-                previewCom.Write(GT.DisplayStatusSend((byte)0x41, out len), 0, len);
+                previewCom.Write(GT.DisplayStatusSend(GTModule.DisplayStatusSendSelection.DisplayYPixel, out len), 0, len);
                 previewCom.ReadByte();
                 previewCom.ReadByte();
                 previewCom.ReadByte();
@@ -350,9 +349,9 @@ namespace GT_Clone
                             // skipped, then FROM2_PageSize data bytes are copied to the file
                             // unchanged.
                             previewCom.Write(GT.GPMemSend(GT.FROM2_PageSize, GTModule.GPMemType.GPFrom2, (page * GT.FROM2_PageSize), out len), 0, len);
-                            tempData = previewCom.ReadByte();
-                            tempData = previewCom.ReadByte();
-                            tempData = previewCom.ReadByte();
+                            previewCom.ReadByte();
+                            previewCom.ReadByte();
+                            previewCom.ReadByte();
                             for (uint i = 0; i < GT.FROM2_PageSize; i++)
                             {
                                 tempData = previewCom.ReadByte();
@@ -376,9 +375,9 @@ namespace GT_Clone
                         for (int page = 0; page < GT.GPFROM_NumberOfPageForNormalUse; page++)
                         {                            
                             previewCom.Write(GT.GPMemSend(GT.GPFROM_PageSize, GTModule.GPMemType.GPFrom, page * GT.GPFROM_PageSize, out len), 0, len);
-                            tempData = previewCom.ReadByte();
-                            tempData = previewCom.ReadByte();
-                            tempData = previewCom.ReadByte();
+                            previewCom.ReadByte();
+                            previewCom.ReadByte();
+                            previewCom.ReadByte();
                             for (uint i = 0; i < GT.GPFROM_PageSize; i++)
                             {
                                 tempData = previewCom.ReadByte();
@@ -420,9 +419,9 @@ namespace GT_Clone
                         for (int id = 0; id < 64; id++)
                         {
                             previewCom.Write(GT.memorySwDataSend(id, out len), 0, len);
-                            tempData = previewCom.ReadByte();
-                            tempData = previewCom.ReadByte();
-                            tempData = previewCom.ReadByte();
+                            previewCom.ReadByte();
+                            previewCom.ReadByte();
+                            previewCom.ReadByte();
                             tempData = previewCom.ReadByte();
                             writer.Write(tempData); 
                         }
@@ -435,10 +434,10 @@ namespace GT_Clone
                         // and the write path skips the check under the same condition.
                         if (firmVersion > 828111859)
                         {
-                            // The range 2008 * 131072 covers all of FROM2 when a FROM2 page is
-                            // 131072 bytes. The four reply bytes are stored as they arrive, and
-                            // the write path reads them as big-endian.
-                            previewCom.Write(GT.GetFROM2Sum(0, 2008 * 131072, out len), 0, len);
+                            // The range covers all 2008 FROM2 pages that the file holds. The four
+                            // reply bytes are stored as they arrive, and the write path reads them
+                            // as big-endian.
+                            previewCom.Write(GT.GetFROM2Sum(0, 2008 * GT.FROM2_PageSize, out len), 0, len);
                             previewCom.ReadByte();
                             previewCom.ReadByte();
                             previewCom.ReadByte();
@@ -719,7 +718,6 @@ namespace GT_Clone
                 using CommunicationPort previewCom = new CommunicationPort(selComPortName, baudRate, Parity.None);
                 previewCom.Open(); 
                 int progress = 0;
-                int FROM1_Page_Count = GT.GPFROM_NumberOfPageForNormalUse;
                 int FROM2_Page_Count = GT.FROM2_NumberOfPageForNormalUse;
                 int pages = GT.FROM2_NumberOfPageForNormalUse;
                 // 132096 bytes is large enough for the largest single read below, which is 131136
@@ -751,14 +749,14 @@ namespace GT_Clone
                             previewCom.Dispose();
                             return;
                         }
-                        using (BinaryReader writer = new BinaryReader(fs))
+                        using (BinaryReader reader = new BinaryReader(fs))
                         {
                             //Target Module Type
-                            writer.BaseStream.Position = filesize;
+                            reader.BaseStream.Position = filesize;
                             // The last 53 bytes must match ConnectedModule byte for byte. This
                             // means checkCommport must have succeeded on this module before the
                             // write starts.
-                            TargetModule = writer.ReadBytes(53);
+                            TargetModule = reader.ReadBytes(53);
                             for(i = 0; i < 53; i++)
                             {
                                 if (TargetModule[i] != ConnectedModule[i])
@@ -771,29 +769,29 @@ namespace GT_Clone
                             }
 
                             //Checksum
-                            writer.BaseStream.Position = 0;
+                            reader.BaseStream.Position = 0;
                             int srcSum;
-                            uint dwLoop = 0;
+                            uint storedSum = 0;
                             if (firmVersion > 828111859)
                             {
                                 CopyState = (int)MemoryCopyState.FLASH_CHECKSUM;
                                 (sender as BackgroundWorker).ReportProgress(0);
                                 // A plain byte sum over the FROM2 region that wraps at 2^32. For
                                 // example, bytes 01 02 FF sum to 258.
-                                for (i = 0; i < (2008 * 131072); i++)
+                                for (i = 0; i < (2008 * GT.FROM2_PageSize); i++)
                                 {
-                                    sum += (uint)writer.ReadByte();
+                                    sum += reader.ReadByte();
                                 }
-                                writer.BaseStream.Position = 263389248;
+                                reader.BaseStream.Position = 263389248;
                                 for (i = 0; i < 4; i++)
                                 {
                                     // The stored checksum is read big-endian. For example, 00 00
                                     // 01 02 gives 258.
-                                    srcSum = writer.ReadByte() << ((3 - i) * 8);
-                                    dwLoop += (uint)srcSum;
+                                    srcSum = reader.ReadByte() << ((3 - i) * 8);
+                                    storedSum += (uint)srcSum;
                                 }
                                 
-                                if (sum != dwLoop)
+                                if (sum != storedSum)
                                 {
                                     MessageBox.Show("Incorrect File checksum.\r\nThe file is corrupted.", "GT-Clone", MessageBoxButton.OK, MessageBoxImage.Hand);
                                     previewCom.Close();
@@ -805,8 +803,8 @@ namespace GT_Clone
                             //****    Write FROM2    ****
                             for (int page = 0; page < GT.FROM2_NumberOfPageForNormalUse; page++)
                             {
-                                writer.BaseStream.Position = page * GT.FROM2_PageSize;
-                                writer.Read(buff, 0, GT.FROM2_PageSize);
+                                reader.BaseStream.Position = page * GT.FROM2_PageSize;
+                                reader.Read(buff, 0, GT.FROM2_PageSize);
                                 CopyState = (int)MemoryCopyState.FLASH_FROM2;
                                 // VerifyAllFF returns true when the page holds any byte other than
                                 // 0xFF. Pages that are entirely 0xFF are skipped and not sent.
@@ -835,8 +833,8 @@ namespace GT_Clone
                                 CopyState = (int)MemoryCopyState.FLASH_GPROM;
                                 // GPROM data starts right after 2008 FROM2 pages, matching the
                                 // order in which the read path writes the file.
-                                writer.BaseStream.Position = (page * GT.GPFROM_PageSize) + (2008 * GT.FROM2_PageSize);
-                                writer.Read(buff, 0, GT.GPFROM_PageSize);
+                                reader.BaseStream.Position = (page * GT.GPFROM_PageSize) + (2008 * GT.FROM2_PageSize);
+                                reader.Read(buff, 0, GT.GPFROM_PageSize);
                                 if (VerifyAllFF(buff, GT.GPFROM_PageSize))
                                 {
                                     previewCom.Write(GT.GPMemStoreHeader(GT.GPFROM_PageSize, GTModule.GPMemType.GPFrom, (page * GT.GPFROM_PageSize), out len), 0, len);
@@ -860,10 +858,10 @@ namespace GT_Clone
                             //      PMACRO
                             CopyState = (int)MemoryCopyState.FLASH_PMACRO;
                             //read macro block
-                            writer.BaseStream.Position = 0x0fb10000;
+                            reader.BaseStream.Position = 0x0fb10000;
                             // Loads both macro blocks (65536 bytes each) and then the 64 switch
                             // bytes at buffer offset 131072.
-                            writer.Read(buff, 0, 131136);
+                            reader.Read(buff, 0, 131136);
 
                             // The same firmware threshold as in erase chooses the macro layout: 4
                             // macros with 4-byte entries, or 8 macros with 8-byte entries.
