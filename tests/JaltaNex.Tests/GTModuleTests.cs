@@ -16,7 +16,7 @@ namespace JaltaNex.Tests
             int len;
             Assert.Equal(new byte[] { 0x1F, 0x50, 0x20, 0x00 }, GT.TouchPanelDataTransmitOnOff(GTModule.touchPanelDataTransmit.off, out len));
             Assert.Equal(4, len);
-            Assert.Equal(new byte[] { 0x1F, 0x28, 0x65, 0x40, 0x30 }, GT.DisplayStatusSend((byte)0x30, out len));
+            Assert.Equal(new byte[] { 0x1F, 0x28, 0x65, 0x40, 0x30 }, GT.DisplayStatusSend(GTModule.DisplayStatusSendSelection.ProductType, out len));
             Assert.Equal(5, len);
         }
 
@@ -48,7 +48,7 @@ namespace JaltaNex.Tests
             Assert.Equal(new byte[] { 0x1F, 0x28, 0x65, 0x04, 0x3F }, GT.memorySwDataSend(63, out len));
             // The sum over 2008 * 131072 = 0x0FB00000 bytes from address 0, both big-endian.
             Assert.Equal(new byte[] { 0x1F, 0x28, 0x65, 0x40, 0x21, 0x00, 0x00, 0x00, 0x00, 0x00, 0x0F, 0xB0, 0x00, 0x00 },
-                GT.GetFROM2Sum(0, 2008 * 131072, out len));
+                GT.GetFROM2Sum(0, 2008 * GT.FROM2_PageSize, out len));
             Assert.Equal(14, len);
         }
 
